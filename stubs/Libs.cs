@@ -29,9 +29,9 @@ namespace PHIFunctionLibrary
                 return File.ReadAllLines(UsersFile).Where(line => line.Trim() != "").Select(line => line.Split(';')).ToList();
             }
 
-            static string[] FindUser(string user)
+            static string[] FindUser(List<string[]> users, string user)
             {
-                return ReadUsers().Find(fields => fields[0] == user);
+                return users.Find(fields => fields[0] == user);
             }
 
             /// <summary>
@@ -48,7 +48,7 @@ namespace PHIFunctionLibrary
             /// </summary>
             public static int Login(string user, string pass)
             {
-                string[] fields = FindUser(user);
+                string[] fields = FindUser(ReadUsers(), user);
                 if (fields == null)
                 {
                     return 1;
@@ -66,7 +66,7 @@ namespace PHIFunctionLibrary
             /// </summary>
             public static string GetUserProfile(string user)
             {
-                string[] fields = FindUser(user);
+                string[] fields = FindUser(ReadUsers(), user);
                 return fields != null && fields.Length > 2 ? fields[2] : null;
             }
 
@@ -76,7 +76,7 @@ namespace PHIFunctionLibrary
             public static bool ChangeUserPassword(string user, string pass)
             {
                 List<string[]> users = ReadUsers();
-                string[] fields = users.Find(f => f[0] == user);
+                string[] fields = FindUser(users, user);
                 if (fields == null)
                 {
                     return false;
