@@ -445,9 +445,8 @@ namespace SmartView.CustomLogic
                 bool b = PHIFunctionLibrary.Libs.SVSecurity.ChangeUserPassword(user, new_pass);
                 PHIFunctionLibrary.Libs.SVApplications.Sleep(300);
                 PHIFunctionLibrary.Libs.SVApplications.Output("Ret1: " + b);
-                // This text is set whatever ChangeUserPassword returned; b only reaches the output
-                // log.
-                Label3.Text = "Changing " + user + " pass successfully";
+                // The success text is shown only when ChangeUserPassword returned true.
+                Label3.Text = b ? "Changing " + user + " pass successfully" : "Changing " + user + " pass failed";
             }
             else
             {
