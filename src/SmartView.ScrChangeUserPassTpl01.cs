@@ -433,20 +433,20 @@ namespace SmartView.CustomLogic
             PHIFunctionLibrary.Libs.SVApplications.Output("Changing: " + user + " pass");
             // Login is used here only to verify the old password. The codes this screen handles
             // are 0 (accepted), 1 (user not found) and 2 (wrong password).
-            int x = PHIFunctionLibrary.Libs.SVSecurity.Login(user, pass);
-            PHIFunctionLibrary.Libs.SVApplications.Output("Ret: " + x);
+            int loginResult = PHIFunctionLibrary.Libs.SVSecurity.Login(user, pass);
+            PHIFunctionLibrary.Libs.SVApplications.Output("Ret: " + loginResult);
 
             // The change runs only when Login returns 0 and both new entries match exactly
             // (ordinal, case-sensitive string equality). A blank new password typed the same way
             // twice also counts as a match.
-            if (x == 0 && new_pass == renew_pass)
+            if (loginResult == 0 && new_pass == renew_pass)
             {
                 var i = PHIFunctionLibrary.Libs.SVSecurity.GetUserProfile(user);
-                bool b = PHIFunctionLibrary.Libs.SVSecurity.ChangeUserPassword(user, new_pass);
+                bool changed = PHIFunctionLibrary.Libs.SVSecurity.ChangeUserPassword(user, new_pass);
                 PHIFunctionLibrary.Libs.SVApplications.Sleep(300);
-                PHIFunctionLibrary.Libs.SVApplications.Output("Ret1: " + b);
+                PHIFunctionLibrary.Libs.SVApplications.Output("Ret1: " + changed);
                 // The success text is shown only when ChangeUserPassword returned true.
-                Label3.Text = b ? "Changing " + user + " pass successfully" : "Changing " + user + " pass failed";
+                Label3.Text = changed ? "Changing " + user + " pass successfully" : "Changing " + user + " pass failed";
             }
             else
             {
@@ -459,12 +459,12 @@ namespace SmartView.CustomLogic
                     Label3.Text = "Please re-type passwords";
                 }
 
-                if (x == 2)
+                if (loginResult == 2)
                 {
                     Label3.Text = "Wrong pass";
                 }
 
-                if (x == 1)
+                if (loginResult == 1)
                 {
                     Label3.Text = "User not found";
                 }
