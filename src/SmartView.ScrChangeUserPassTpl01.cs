@@ -277,7 +277,7 @@ namespace SmartView.CustomLogic
                 // remaining segments are appended unchanged. For example, "#Pump.Speed" with a tag
                 // named "Area/Pump1" gives "Pump1.Speed". Since getScreenTag as shown returns
                 // null, this dereference throws, and the catch makes the method return null.
-                string alias = getScreenTag(splitedExpr[0].Replace('#'.ToString(), ""))._Name.Split('/').Last();
+                string alias = getScreenTag(splitedExpr[0].Replace("#", ""))._Name.Split('/').Last();
                 if (splitedExpr.Length > 1)
                 {
                     for (int i = 1; i < splitedExpr.Length; i++)
@@ -441,7 +441,7 @@ namespace SmartView.CustomLogic
             // twice also counts as a match.
             if (loginResult == 0 && new_pass == renew_pass)
             {
-                var i = PHIFunctionLibrary.Libs.SVSecurity.GetUserProfile(user);
+                PHIFunctionLibrary.Libs.SVSecurity.GetUserProfile(user);
                 bool changed = PHIFunctionLibrary.Libs.SVSecurity.ChangeUserPassword(user, new_pass);
                 PHIFunctionLibrary.Libs.SVApplications.Sleep(300);
                 PHIFunctionLibrary.Libs.SVApplications.Output("Ret1: " + changed);
